@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using System.Linq;
 using Vallevan.Bitly.Net.Exceptions;
@@ -253,7 +254,7 @@ namespace Vallevan.Bitly.Net
         {
             var request = function.CreateRequest();
 
-            request.Url = "https://api.bit.ly/v3/" + function.Function.ToString().ToLower();
+            request.Url = (Environment.GetEnvironmentVariable("BITLY_API_URL") ?? "https://api.bit.ly/v3/") + function.Function.ToString().ToLower();
 
             AddLoginParameters(request);
 
