@@ -28,7 +28,7 @@ app.MapGet("/{hash}", (HttpContext context, string hash) =>
 {
     lock (links)
     {
-        var link = links.FirstOrDefault(l => l.Hash == hash);
+        var link = Find(hash);
         if (link == null)
             return Results.NotFound();
         link.Referers.Add(context.Request.Headers.Referer.ToString());
