@@ -44,7 +44,10 @@ namespace Vallevan.Bitly.Net.Functions
 
         private static string ModifyQueryString(string longUrl)
         {
-            return longUrl.Replace("?", "/?");
+            // Only a query that follows the host directly gets a slash before it; a path stays as given.
+            var start = longUrl.IndexOf("://") + 3;
+            var end = longUrl.IndexOfAny(new[] { '/', '?', '#' }, start);
+            return end >= 0 && longUrl[end] == '?' ? longUrl.Insert(end, "/") : longUrl;
         }
 
         public FunctionName Function

@@ -52,6 +52,8 @@ namespace Vallevan.Bitly.Net.Tests
             Assert.True(forBob.NewHash);
             Assert.NotEqual(first.Hash, forBob.Hash);
             Assert.Equal(first.Hash, forBob.GlobalHash);
+
+            Assert.Equal(LongUrl("shorten?q=a?b"), Alice.Shorten(LongUrl("shorten?q=a?b")).LongUrl);
         }
 
         [Fact]
@@ -169,6 +171,8 @@ namespace Vallevan.Bitly.Net.Tests
             () => Alice.IsProDomain("a-sixteen-chars."),
             () => Alice.Shorten(LongUrl("x"), "bob", null),
             () => Alice.Shorten("127.0.0.1/x"),
+            () => Alice.Shorten(LongUrl("x") + " and more"),
+            () => Alice.ExpandShortUrl("see http://127.0.0.1/1"),
             () => Alice.Authenticate("bob", ""),
         };
 
