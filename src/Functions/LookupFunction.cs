@@ -24,7 +24,7 @@ namespace Vallevan.Bitly.Net.Functions
 
             var numberOfLongUrls = longUrls.Count();
             // More than 15 URLs is rejected; exactly 15 is allowed.
-            if (longUrls.Count() > 15)
+            if (numberOfLongUrls > BitlyClient.MaximumParameters)
             {
                 throw ExceptionFactory.CreateEnumerationTooManyElementsException("longUrls", numberOfLongUrls);
             }

@@ -54,7 +54,7 @@ namespace Vallevan.Bitly.Net.Functions
         private static void ValidateCount(IEnumerable<string> parameters, string parameterName)
         {
             var numberOfParameters = parameters.Count();
-            if(numberOfParameters > 15)
+            if(numberOfParameters > BitlyClient.MaximumParameters)
             {
                 throw ExceptionFactory.CreateEnumerationTooManyElementsException(parameterName, numberOfParameters);
             }
