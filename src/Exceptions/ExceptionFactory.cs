@@ -134,9 +134,9 @@ namespace Vallevan.Bitly.Net.Exceptions
         /// </summary>
         internal static Exception CreateMultipleElementsNotFoundException(FunctionName function, System.Collections.Generic.IEnumerable<string> elements, string xml)
         {
-            string mError = string.Join(", ", elements.ToArray());
+            var elementNames = string.Join(", ", elements.ToArray());
             return new BitlyResultException(function,
-                String.Format("Elements \"{0}\" not found in the result XML: {1}", mError, xml));
+                String.Format("Elements \"{0}\" not found in the result XML: {1}", elementNames, xml));
         }
     }
 }

@@ -10,10 +10,10 @@ namespace Vallevan.Bitly.Net.Request
     {
         protected override WebRequest CreateRequest()
         {
-            var url = BuildParameterString();
+            var parameterString = BuildParameterString();
 
             // Url must not already contain "?", or a second one is added.
-            var result = WebRequest.Create(Url + "?" + url) as HttpWebRequest;
+            var result = WebRequest.Create(Url + "?" + parameterString) as HttpWebRequest;
 
             result.Method = "GET";
 
