@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Linq;
 
 namespace Vallevan.Bitly.Net.Exceptions
@@ -132,7 +133,7 @@ namespace Vallevan.Bitly.Net.Exceptions
         /// <summary>
         /// The element names are joined with ", ", so "a" and "b" appear as "a, b".
         /// </summary>
-        internal static Exception CreateMultipleElementsNotFoundException(FunctionName function, System.Collections.Generic.IEnumerable<string> elements, string xml)
+        internal static Exception CreateMultipleElementsNotFoundException(FunctionName function, IEnumerable<string> elements, string xml)
         {
             var elementNames = string.Join(", ", elements.ToArray());
             return new BitlyResultException(function,

@@ -13,7 +13,7 @@ namespace Vallevan.Bitly.Net.Request
             var parameterString = BuildParameterString();
 
             // Url must not already contain "?", or a second one is added.
-            var result = WebRequest.Create(Url + "?" + parameterString) as HttpWebRequest;
+            var result = WebRequest.Create(Url + "?" + parameterString);
 
             result.Method = "GET";
 

@@ -26,7 +26,7 @@ namespace Vallevan.Bitly.Net.Request
             // is cut or padded.
             var parameterBytes = Encoding.GetBytes(parameterString);
 
-            var result = WebRequest.Create(Url) as HttpWebRequest;
+            var result = WebRequest.Create(Url);
 
             result.ContentType = ContentType;
             result.Method = "POST";
