@@ -264,9 +264,9 @@ namespace Vallevan.Bitly.Net
         private void AddLoginParameters(HttpRequest request)
         {
             // Every request asks for XML, because all parsers read the response with LINQ to XML.
-            request.AddParameter("format", "xml");
-            request.AddParameter("login", login);
-            request.AddParameter("apiKey", apiKey);
+            request.AddParameter(ParameterNames.Format, "xml");
+            request.AddParameter(ParameterNames.Login, login);
+            request.AddParameter(ParameterNames.ApiKey, apiKey);
         }
     }
 }

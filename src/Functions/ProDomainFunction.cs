@@ -27,7 +27,7 @@ namespace Vallevan.Bitly.Net.Functions
         public HttpRequest CreateRequest()
         {
             var request = new HttpGetRequest();
-            request.AddParameter("domain", domain);
+            request.AddParameter(ParameterNames.Domain, domain);
 
             return request;
         }

@@ -35,8 +35,8 @@ namespace Vallevan.Bitly.Net.Functions
         public HttpRequest CreateRequest()
         {
             var request = new HttpGetRequest();
-            request.AddParameter("x_login", login);
-            request.AddParameter("x_apiKey", apiKey);
+            request.AddParameter(ParameterNames.XLogin, login);
+            request.AddParameter(ParameterNames.XApiKey, apiKey);
 
             return request;
         }
