@@ -187,8 +187,8 @@ namespace Vallevan.Bitly.Net
         /// <returns>Information about the api key and if the user was authenticated or not</returns>
         public AuthenticateResult Authenticate(string login, string password)
         {
-            // No IValidator is passed here, unlike the other functions; this call's input checks
-            // are not shown.
+            // No IValidator is passed here, unlike the other functions; AuthenticateFunction
+            // checks its own input.
             var function = new AuthenticateFunction(login, password);
 
             var rawResult = SendRequest(function);

@@ -24,8 +24,7 @@ namespace Vallevan.Bitly.Net.Functions
             // Validation runs on the URL as given; the rewritten form is what gets sent.
             this.longUrl = ModifyQueryString(longUrl);
 
-            // The true argument is passed through to domain validation, which tolerates the domain
-            // options used below.
+            // allowEmpty is true: the domain is optional, and an empty one is not sent below.
             if (!validator.IsValidDomain(domain, true))
             {
                 throw ExceptionFactory.CreateInvalidDomainException(domain);
